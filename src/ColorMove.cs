@@ -15,9 +15,7 @@ public class ColorMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The direction field is set but never applied, so the wavelength only rises and then
-		// stays pinned at 740.
-		len += Time.deltaTime * 2;
+		len += Time.deltaTime * 2 * direction;
 		if (len > 740) {
 			len = 740;
 			direction = -1;

@@ -17,6 +17,7 @@ public class CustomOutline : MonoBehaviour {
 			for (int i = 0; i < 4; ++i) {
 				// Each copy comes from the same source graphic, so it also carries this component.
 				outlineObjects [i] = Instantiate (graphic);
+				outlineObjects [i].color = outlineColor;
 				outlineObjects [i].rectTransform.SetParent (graphic.rectTransform, false);
 			}
 

@@ -29,9 +29,8 @@ public class StatusText : MonoBehaviour
 
         Color c = text.color;
         c.a = curve.Evaluate(t);
-        // Text starts with the shadow color; Update replaces its alpha from the curve on the first
-        // frame.
-        text.color = shadow;
+        // Text keeps its own color with the curve's alpha; the outline takes the shadow color.
+        text.color = c;
 	}
 	
 
