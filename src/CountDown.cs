@@ -38,16 +38,16 @@ public class CountDown : MonoBehaviour {
 
 		// Only one branch fires per frame, so if a single frame skips past several marks, the
 		// remaining stages fire on the following frames.
-		if (currentTime >= 5f && !goFired) {
+		if (currentTime >= preparationTime && !goFired) {
 			onGo.Invoke ();
 			goFired = true;
-		} else if (currentTime >= 4f && !oneFired) {
+		} else if (currentTime >= preparationTime - 1f && !oneFired) {
 			onOne.Invoke ();
 			oneFired = true;
-		} else if (currentTime >= 3f && !twoFired) {
+		} else if (currentTime >= preparationTime - 2f && !twoFired) {
 			onTwo.Invoke ();
 			twoFired = true;
-		} else if (currentTime >= 2f && !threeFired) {
+		} else if (currentTime >= preparationTime - 3f && !threeFired) {
 			onThree.Invoke ();
 			threeFired = true;
 		}

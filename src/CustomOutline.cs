@@ -15,8 +15,10 @@ public class CustomOutline : MonoBehaviour {
 			outlineObjects = new Graphic[4];
 			graphic = GetComponent<Graphic> ();
 			for (int i = 0; i < 4; ++i) {
-				// Each copy comes from the same source graphic, so it also carries this component.
+				// Each copy comes from the same source graphic, so it also carries this component; that one is
+				// turned off, as it would make copies of its own.
 				outlineObjects [i] = Instantiate (graphic);
+				outlineObjects [i].GetComponent<CustomOutline> ().enabled = false;
 				outlineObjects [i].color = outlineColor;
 				outlineObjects [i].rectTransform.SetParent (graphic.rectTransform, false);
 			}

@@ -56,16 +56,17 @@ public class HighscoreHandler : MonoBehaviour {
 			MakeHighscoreFile (path);
 		} 
 			
-		// The file must hold at least ten lines of name and integer separated by a comma.
+		// The file must hold at least ten lines of name and integer separated by a comma; a name may hold
+		// commas of its own, so the score is what follows the last one.
 		StreamReader sr = new StreamReader (new FileStream(path, FileMode.Open));
 
 		for (int i = 0; i < entries.Length; ++i) {
 			string line = sr.ReadLine ();
 
 			var parsed = line.Split (',');
-			string name = parsed [0];
+			string name = line.Substring (0, line.LastIndexOf (','));
 			// int.Parse tolerates the space after the comma in the default lines.
-			int score = int.Parse (parsed [1]);
+			int score = int.Parse (parsed [parsed.Length - 1]);
 			entries [i] = new HighscoreEntry (name, score);
 
 			// leastScore ends up as the lowest of the ten, the bar a new score must beat.

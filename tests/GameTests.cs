@@ -153,16 +153,18 @@ public class GameTests {
 		end.SubmitScore ();
 		Assert.True (end.recordGroup.activeSelf);
 
-		end.nameField.text = "Kim";
+		end.nameField.text = "Kim, Lee";
 		end.SubmitScore ();
 		Assert.False (end.recordGroup.activeSelf);
 		string[] lines = File.ReadAllLines (Path.Combine (Application.persistentDataPath, "highscores"));
-		Assert.Equal (new[] { "Fern,1250", "Kim,1100", "Gale,1000" }, lines [5..8]);
+		Assert.Equal (new[] { "Fern,1250", "Kim, Lee,1100", "Gale,1000" }, lines [5..8]);
 		Assert.Equal ("Iris,500", lines [9]);
 		Assert.Equal (10, lines.Length);
 
 		Play.Find<UIFuncWrapper> ().ToMenu ();
-		Assert.Equal ("Kim", Play.Find<HighscoreAdapter> ().names [6].text);
+		Assert.Equal ("Kim, Lee", Play.Find<HighscoreAdapter> ().names [6].text);
+		Play.Start (Application.persistentDataPath);
+		Assert.Equal (1100, HighscoreHandler.Instance.Entries [6].score);
 	}
 
 	[Fact]
@@ -195,6 +197,7 @@ public class GameTests {
 		CustomOutline outline = Play.Find<CustomOutline> ();
 		Text[] copies = Engine.objects.Where (go => go.transform.parent == outline.transform).Select (go => go.GetComponent<Text> ()).ToArray ();
 		Assert.Equal (4, copies.Length);
+		Assert.Equal (5, Engine.objects.Count (go => go.name.StartsWith (outline.gameObject.name)));
 		Assert.All (copies, copy => Assert.Equal (outline.outlineColor, copy.color));
 
 		Play.ToGo ();

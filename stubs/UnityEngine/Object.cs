@@ -15,19 +15,24 @@ namespace UnityEngine {
 		public string name;
 
 		/// <summary>
-		/// Copies the object with its components and their field values into the scene, wakes the copy and
-		/// returns its component of the original's type (or the copy itself for a GameObject).
+		/// Copies the object with its components into the scene, wakes the copy and returns its component of
+		/// the original's type (or the copy itself for a GameObject). As the engine's serializer does, a
+		/// behaviour's copy is a new one that takes only the serialized fields (public or [SerializeField]).
 		/// </summary>
 		public static T Instantiate<T> (T original) where T : Object {
 			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			GameObject copy = new GameObject (source.name + "(Clone)") { layer = source.layer };
 			copy.components.Clear ();
 			foreach (Component c in source.components) {
-				Component clone = (Component)c.MemberwiseClone ();
+				Component clone = (Component)(c is MonoBehaviour ? Activator.CreateInstance (c.GetType (), true) : c.MemberwiseClone ());
 				clone.gameObject = copy;
 				copy.components.Add (clone);
-				if (clone is MonoBehaviour behaviour) {
-					behaviour.awoken = behaviour.started = false;
+				for (Type type = c.GetType (); c is MonoBehaviour && type != typeof (Component); type = type.BaseType) {
+					foreach (FieldInfo f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						if (f.IsPublic || f.IsDefined (typeof (SerializeField))) {
+							f.SetValue (clone, f.GetValue (c));
+						}
+					}
 				}
 				if (clone is Transform t) {
 					t.parent = null;

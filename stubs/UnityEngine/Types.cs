@@ -118,7 +118,7 @@ namespace UnityEngine {
 
 	public static class Application {
 		/// <summary>A folder under the user's config folder, unless set otherwise.</summary>
-		public static string persistentDataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "unity3d", "orb");
+		public static string persistentDataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "orb");
 
 		public static event Action quitting;
 
