@@ -46,18 +46,18 @@ public class Movement : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float horizontalDistance = 0;
-		float vertiontalDistance = 0;
+		float verticalDistance = 0;
 
 		if (Input.GetKey (KeyCode.W)) {
 			// Vertical speed scales with energy, so a drained orb can barely steer.
-			vertiontalDistance = Mathf.Lerp(0, verticalSpeed, freqChange.CurrentEnergy) * Time.deltaTime;
+			verticalDistance = Mathf.Lerp(0, verticalSpeed, freqChange.CurrentEnergy) * Time.deltaTime;
 		}else if (Input.GetKey (KeyCode.S)) {
-			vertiontalDistance = -Mathf.Lerp(0, verticalSpeed, freqChange.CurrentEnergy) * Time.deltaTime;
+			verticalDistance = -Mathf.Lerp(0, verticalSpeed, freqChange.CurrentEnergy) * Time.deltaTime;
 		}
 
 		currentSpeed = Mathf.Lerp (0, maxSpeed, freqChange.CurrentEnergy);
 		horizontalDistance = currentSpeed * Time.deltaTime;
-		Vector3 newPosition = Vector3.forward * vertiontalDistance + Vector3.right * horizontalDistance;
+		Vector3 newPosition = Vector3.forward * verticalDistance + Vector3.right * horizontalDistance;
 
 		// The overlap is tested at the next position before moving, and only the first of up to
 		// four hits is examined.
@@ -81,7 +81,7 @@ public class Movement : MonoBehaviour {
 			Vector3 newTransformPos = objTransform.position;
 			newTransformPos.z = Mathf.Clamp (newTransformPos.z, -3.5f, 3.5f);
 			objTransform.position = newTransformPos;
-			vertiontalDistance = 0;
+			verticalDistance = 0;
 		}
 	}
 }

@@ -54,8 +54,8 @@ public class ProfileManager : MonoBehaviour
 
     public void LoadProfiles()
     {
-        string persistenDataPath = Application.persistentDataPath;
-        string profilesDir = Path.Combine(persistenDataPath, "Profiles");
+        string persistentDataPath = Application.persistentDataPath;
+        string profilesDir = Path.Combine(persistentDataPath, "Profiles");
 
         // Create profile directory if it doesnt exist
         if (!Directory.Exists(profilesDir))
