@@ -7,7 +7,7 @@ public class FrequencyChange : MonoBehaviour {
 
 	[System.Serializable]
 	class LengthColorPair {
-		public float waveLength = 380.0f;
+		public float waveLength = MinVisualWaveLength;
 		public Color color = new Color(0.5f, 0.0f, 1.0f);
 
 		public LengthColorPair(float len, Color col){

@@ -24,8 +24,7 @@ public class MoveBack : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		objTransform.localPosition -= Vector3.right * movement.CurrentSpeed * Time.deltaTime;
-		// The threshold is fixed at -15, so minimalPosition is not used.
-		if (objTransform.localPosition.x <= -15f) {
+		if (objTransform.localPosition.x <= minimalPosition) {
 			// The tile jumps forward by jump units and gets a new random color on each wrap.
 			objTransform.localPosition += Vector3.right * jump;
 
