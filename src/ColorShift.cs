@@ -16,8 +16,7 @@ public class ColorShift : MonoBehaviour {
 
 		len = Random.Range (380f, 740f);
 		// Multiplying keeps the tint of the base color while the hue cycles.
-		Color c = baseColor * FrequencyChange.SampleColor (len);
-		img.color = c;
+		img.color = baseColor * FrequencyChange.SampleColor (len);
 	}
 	
 	// Update is called once per frame
@@ -33,7 +32,6 @@ public class ColorShift : MonoBehaviour {
 			dir = 1;
 		}
 
-		Color c = baseColor * FrequencyChange.SampleColor (len);
-		img.color = c;
+		img.color = baseColor * FrequencyChange.SampleColor (len);
 	}
 }
